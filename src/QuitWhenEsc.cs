@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members, so it reacts to no key.
+/// </summary>
+public class QuitWhenEsc : MonoBehaviour {
+}

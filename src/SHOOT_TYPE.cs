@@ -1,0 +1,9 @@
+/// <summary>
+/// Body part used for a shot.
+/// </summary>
+public enum SHOOT_TYPE
+{
+	NORMAL,
+	HEAD,
+	HEEL
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class ShowBannerHere : MonoBehaviour
+{
+    void Start()
+    {
+  
+    }
+
+    void OnDestroy()
+    {
+    }
+}

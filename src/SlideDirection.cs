@@ -1,0 +1,10 @@
+/// <summary>
+/// Direction of a slide transition.
+/// </summary>
+public enum SlideDirection
+{
+	leftToRight,
+	rightToLeft,
+	topToBottom,
+	bottomToTop
+}
