@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using System.IO;
@@ -24,14 +25,35 @@ public abstract class GameTest : IDisposable
 		freshProgram();
 	}
 
-	// The league store as a new start of the program finds it: nothing loaded, the save folder read anew (CookieForLeague
-	// keeps the one it first read, as a device has one), no saver left set by a save an earlier test's end cut off.
+	// The game's statics as the first test finds them, before any game code ran: what a new start of the program has.
+	static readonly List<KeyValuePair<FieldInfo, object>> startStatics = readStatics();
+
+	static List<KeyValuePair<FieldInfo, object>> readStatics()
+	{
+		List<KeyValuePair<FieldInfo, object>> list = new List<KeyValuePair<FieldInfo, object>>();
+		foreach (Type t in typeof(GameSession).Assembly.GetTypes())
+			if (!t.ContainsGenericParameters)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						list.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+		return list;
+	}
+
+	// Every static of the game back to its start value (the save folder read anew, nothing loaded, no mode, level or
+	// replay left by an earlier test); a list or object it starts with is made anew, as its initializer makes it.
 	protected static void freshProgram()
 	{
-		typeof(CookieForLeague).GetField("_folderPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		CookieForLeague.clearCurrentLeagueData();
-		CookieForLeague.current_league_name = string.Empty;
-		SaveLeagueThread.instance = null;
+		foreach (KeyValuePair<FieldInfo, object> p in startStatics)
+		{
+			object v = p.Value;
+			if (v is Array)
+				v = ((Array)v).Clone();
+			else if (v is System.Collections.ICollection)
+				v = Activator.CreateInstance(v.GetType(), v);
+			else if (v != null && !(v is string) && !(v is Delegate) && !v.GetType().IsValueType)
+				v = Activator.CreateInstance(v.GetType());
+			p.Key.SetValue(null, v);
+		}
 	}
 
 	protected static void click(Transform t)

@@ -12,8 +12,6 @@ public class ReplayTests : GameTest
 
 	public ReplayTests()
 	{
-		GameSession.kickSceneLoadedBefore = false;
-		GameSession.isReplay = false;
 		newCareer();
 	}
 
@@ -136,7 +134,6 @@ public class ReplayTests : GameTest
 		// A new start of the program: the hub's More, Replays.
 		Engine.Reset();
 		freshProgram();
-		GameSession.isReplay = false;
 		start();
 		click(root("StartPageView").transform.Find("continueBtn"));
 		Engine.Run(2f);
