@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Result of an academy (training) run once its lives are gone: the goals scored and the best run.
-/// The daily run (not practice) keeps a new best and pays one coin a goal.
+/// A run with a league keeps a new best; the daily run (not practice) pays one coin a goal.
 /// </summary>
 public class ArcadeResultView : MonoBehaviour {
 
@@ -23,14 +23,18 @@ public class ArcadeResultView : MonoBehaviour {
 		int goals = GameSession.goalNum;
 		int coins = 0;
 		LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
-		if (statusVO != null && !LeagueSession.instance.isPracticeForCoinKick)
+		if (statusVO != null)
 		{
+			// A new best is kept in practice too, as CheckIsGameOver announces it.
 			if (goals > statusVO.bestTrainGoals)
 			{
 				statusVO.bestTrainGoals = goals;
 			}
-			coins = goals;
-			CoinUtil.changeCoin(coins, false);
+			if (!LeagueSession.instance.isPracticeForCoinKick)
+			{
+				coins = goals;
+				CoinUtil.changeCoin(coins, false);
+			}
 			CookieForLeague.saveCurrentLeague(true);
 		}
 		goalTxt.text = goals.ToString();

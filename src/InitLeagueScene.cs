@@ -1,8 +1,10 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// LeagueScene's start: a new career (no league data) opens the league tutorial, otherwise the hub
-/// opens, unless a match or the replay list kept across KickScene shows itself again.
+/// LeagueScene's start: a new career (no league data) opens the league tutorial and training started from
+/// the start menu goes back to that menu; otherwise the hub opens, unless a match or the replay list kept
+/// across KickScene shows itself again.
 /// </summary>
 public class InitLeagueScene : MonoBehaviour
 {
@@ -14,7 +16,15 @@ public class InitLeagueScene : MonoBehaviour
 		}
 		if (CookieForLeague.currentLeagueData == null)
 		{
-			LeagueTutoView.create();
+			// Training started from the start menu has no league to come back to.
+			if (GameSession.mode == GameMode.ACADEMY)
+			{
+				SceneManager.LoadScene("StartScene");
+			}
+			else
+			{
+				LeagueTutoView.create();
+			}
 		}
 		else
 		{

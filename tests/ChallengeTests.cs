@@ -1,15 +1,10 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class ChallengeTests : GameTest
 {
-	public ChallengeTests()
-	{
-		// The first KickScene load of the program.
-		GameSession.kickSceneLoadedBefore = false;
-	}
-
 	static void tap(GameObject g)
 	{
 		g.GetComponent<Button>().onClick.Invoke();
@@ -23,10 +18,9 @@ public class ChallengeTests : GameTest
 		Engine.Run(3f);
 	}
 
-	// A kick as the player takes it: a pull on the pitch from the ball away from where the shot is
-	// to go, then a tap on the middle of the close-up ball (the lower middle of the screen); the
-	// ball flies until the kick ends.
-	static void kick(Vector3 shotTo, float pull)
+	// A shot as the player takes it: a pull on the pitch from the ball away from where the shot is
+	// to go, then a tap on the middle of the close-up ball (the lower middle of the screen).
+	static void shoot(Vector3 shotTo, float pull)
 	{
 		Camera cam = InitScene.instance.enableCam.GetComponent<Camera>();
 		Vector3 ball = root("Ball").transform.position;
@@ -35,6 +29,12 @@ public class ChallengeTests : GameTest
 		drag(cam.WorldToScreenPoint(ball), cam.WorldToScreenPoint(ball - dir.normalized * pull));
 		Engine.Run(0.5f);
 		drag(new Vector3(640, 180, 0), new Vector3(640, 180, 0));
+	}
+
+	// The ball flies until the kick ends.
+	static void kick(Vector3 shotTo, float pull)
+	{
+		shoot(shotTo, pull);
 		for (int i = 0; i < 300 && !GameSession.instance.isEnd; i++)
 			Engine.Frame();
 		Assert.True(GameSession.instance.isEnd);
@@ -99,5 +99,25 @@ public class ChallengeTests : GameTest
 		// Level 1 is a tutorial level: it starts again and gives the life back.
 		Assert.Equal(1, GameSession.level);
 		Assert.Equal(GameSession.maxLife, GameSession.instance.life);
+	}
+
+	[Fact]
+	public void AShotStraightAtTheKeeperIsSavedAndDoesNotScore()
+	{
+		newGame();
+		// Level 3: the keeper alone, eight metres out.
+		GameSession.level = 3;
+		SceneManager.LoadScene("KickScene");
+		Engine.Run(3f);
+		shoot(new Vector3(0, 0, 52.5f), 5f);
+		GameObject keeper = root("Keeper");
+		for (int i = 0; i < 150 && !GameSession.instance.hitKeeper; i++)
+			Engine.Frame();
+		// The low save turns the keeper's own collider off: the pose he shows stops the ball.
+		Assert.True(GameSession.instance.hitKeeper);
+		Assert.False(keeper.GetComponent<Collider>().enabled);
+		Engine.Run(3f);
+		Assert.False(GameSession.instance.isWin);
+		Assert.True(root("Ball").transform.position.z < 50f);
 	}
 }

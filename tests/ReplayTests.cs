@@ -43,7 +43,8 @@ public class ReplayTests : GameTest
 	}
 
 	// A kick at the goal as the player takes it: a drag on the pitch from the ball away from the goal, then, after the
-	// run-up, taps on the close-up ball; frames run until the kick's result.
+	// run-up, taps a little below the middle of the close-up ball (a rising shot, over a low save); frames run until the
+	// kick's result.
 	static void kick(float runUp)
 	{
 		Camera cam = InitScene.instance.enableCam.GetComponent<Camera>();
@@ -52,7 +53,7 @@ public class ReplayTests : GameTest
 		dir.y = 0;
 		touch(cam.WorldToScreenPoint(ball), cam.WorldToScreenPoint(ball - dir.normalized * 7f), 0.5f);
 		Engine.Run(runUp);
-		Vector3 tap = new Vector3(640, 180, 0);
+		Vector3 tap = new Vector3(640, 160, 0);
 		touch(tap, tap, 0);
 		Engine.Run(0.3f);
 		touch(tap, tap, 0);
