@@ -153,8 +153,8 @@ public static class Program
 		Engine.Frame();
 	}
 
-	// As Unity's event system: a tap reaches a button only through its canvas's enabled GraphicRaycaster, and no
-	// CanvasGroup above it may be set not interactable.
+	// As Unity's event system: a tap reaches a button only through its enabled canvas and that canvas's enabled
+	// GraphicRaycaster, and no CanvasGroup above it may be set not interactable.
 	static bool reachable(Transform t)
 	{
 		for (; t != null; t = t.parent)
@@ -162,10 +162,11 @@ public static class Program
 			CanvasGroup g = t.GetComponent<CanvasGroup>();
 			if (g != null && !g.interactable)
 				return false;
-			if (t.GetComponent<Canvas>() != null)
+			Canvas c = t.GetComponent<Canvas>();
+			if (c != null)
 			{
 				GraphicRaycaster r = t.GetComponent<GraphicRaycaster>();
-				return r == null || r.enabled;
+				return c.enabled && (r == null || r.enabled);
 			}
 		}
 		return true;
