@@ -190,6 +190,7 @@ public class ContractResultView : MonoBehaviour
 		if(!CookieForLeague.currentLeagueData.finalAwardGot)
 		{
 			CoinUtil.changeCoin(_coins,false);
+			LeagueSession.instance.onCoinChange();
 			CookieForLeague.currentLeagueData.finishContract = true;
 		}
 		CookieForLeague.currentLeagueData.finalAwardGot = true;

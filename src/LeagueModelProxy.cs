@@ -285,10 +285,7 @@ public class LeagueStatusVO
             return;
         }
 
-        // The item leaves boughtItems first, so the usingItems lookup below cannot find it and
-        // falls to the warning, leaving its ID in _usingItemIDs; usingItems then skips that ID.
-        boughtItems.Remove(temp);
-
+        // The item leaves usingItems before boughtItems, as usingItems finds only bought items.
         var temp1 = usingItems.Find(p => p.item.id == itemID);
         if (temp1 != null)
         {
@@ -298,7 +295,7 @@ public class LeagueStatusVO
         {
             Debug.LogWarning(itemID + "  removing a item that not in usingItems ?");
         }
-
+        boughtItems.Remove(temp);
 
     }
 

@@ -20,12 +20,13 @@ public class TopMainView : MonoBehaviour
 	private float _lastTimeUpdate;
 
 	/// <summary>
-	/// Returns the bar already shown, if any.
+	/// Returns the bar already shown, if any, with its coins read again from the save.
 	/// </summary>
 	public static TopMainView create()
 	{
 		if (instance != null)
 		{
+			instance.onCoinChange();
 			return instance;
 		}
 		GameObject prefab = Resources.Load<GameObject>("ui/league/TopMainView");

@@ -126,6 +126,27 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void AnExpiredBoostBoughtAgainAfterTheOtherBoostIsTheOneInUse()
+	{
+		start();
+		CookieForLeague.setCurrentLeauge(0);
+		LeagueStatusVO data = CookieForLeague.currentLeagueData;
+		// Bought as the shop buys: added, then put in use.
+		data.addItem(101);
+		data.addUsingItem(101);
+		for (int i = 0; i < 5; i++)
+			new UpdateUsingItemCommand().excute(false);
+		Assert.Empty(data.usingItems);
+
+		data.addItem(102);
+		data.addUsingItem(102);
+		data.addItem(101);
+		data.addUsingItem(101);
+
+		Assert.Equal(new[] { 101 }, data.getUsingItems(2).ConvertAll(p => p.item.id).ToArray());
+	}
+
+	[Fact]
 	public void ACoinPackIsCreditedToTheSaveOnlyWhenTheStoreAnswersPaid()
 	{
 		Transform shop = openShop();
