@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -45,9 +46,17 @@ public class ReplayAllControler : MonoBehaviour {
 				playNext();
 				return;
 			}
-			ReplayManager.data = p;
 			SceneManager.LoadScene("KickScene");
+			StartCoroutine(handOver(p));
 		});
+	}
+
+	// The old scene plays on to the end of this frame; the data goes over after it, as the scene
+	// is replaced.
+	IEnumerator handOver(ReplayData p)
+	{
+		yield return new WaitForEndOfFrame();
+		ReplayManager.data = p;
 	}
 
 	void Update()
