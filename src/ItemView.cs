@@ -139,14 +139,7 @@ public class ItemView : MonoBehaviour
 			if (isBackToReplayView)
 			{
 				// The slots popup closed itself when it sent the player here.
-				if (ReplayView.instance != null)
-				{
-					AddReplaySlotsView.create();
-				}
-				else
-				{
-					ReplayView.create(true);
-				}
+				AddReplaySlotsView.create();
 			}
 			else if (LeagueMainView.instance == null && MatchSimulator.instance == null)
 			{
