@@ -4,12 +4,6 @@ using Xunit;
 
 public class AcademyTests : GameTest
 {
-	public AcademyTests()
-	{
-		// The first KickScene load of the program.
-		GameSession.kickSceneLoadedBefore = false;
-	}
-
 	void goAcademy()
 	{
 		start();
@@ -76,5 +70,11 @@ public class AcademyTests : GameTest
 		Assert.Equal("0", text("ArcadeResultView(Clone)", "Panel/goalTxt"));
 		Assert.Equal("x0", text("UI", "ArcadeLifePanel/txt"));
 		Assert.Equal(0, GameSession.goalNum);
+
+		// Training started from the start menu has no league: its OK goes back to the start menu.
+		click(result.transform.Find("Panel/okBtn"));
+		Engine.Run(2f);
+		Assert.NotNull(root("StartPageView"));
+		Assert.Null(root("LeagueTutoView(Clone)"));
 	}
 }

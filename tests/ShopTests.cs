@@ -147,6 +147,31 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void ATrainingResultKeepsANewBestInPracticeTooAndPaysOnlyTheDailyKick()
+	{
+		start();
+		CookieForLeague.setCurrentLeauge(0);
+		LeagueStatusVO data = CookieForLeague.currentLeagueData;
+		data.bestTrainGoals = 2;
+		int coins = CoinUtil.coin;
+
+		LeagueSession.instance.isPracticeForCoinKick = true;
+		GameSession.goalNum = 3;
+		ArcadeResultView practice = ArcadeResultView.create();
+		Engine.Frame();
+		Assert.Equal(3, data.bestTrainGoals);
+		Assert.Equal("BEST:3", practice.bestTxt.text);
+		Assert.Equal(coins, CoinUtil.coin);
+
+		LeagueSession.instance.isPracticeForCoinKick = false;
+		GameSession.goalNum = 1;
+		ArcadeResultView daily = ArcadeResultView.create();
+		Engine.Frame();
+		Assert.Equal("BEST:3", daily.bestTxt.text);
+		Assert.Equal(coins + 1, CoinUtil.coin);
+	}
+
+	[Fact]
 	public void ACoinPackIsCreditedToTheSaveOnlyWhenTheStoreAnswersPaid()
 	{
 		Transform shop = openShop();
