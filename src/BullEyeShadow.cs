@@ -26,6 +26,9 @@ public class BullEyeShadow : MonoBehaviour {
     }
 
     void LateUpdate() {
+        if (_shadow == null) {
+            return;
+        }
         _shadow.transform.position = new Vector3(transform.position.x,
                                                  0.1f,
                                                  transform.position.z + offsetZ);
