@@ -22,6 +22,7 @@ public class ChooseKitView : MonoBehaviour {
 	public System.Action onClose;
 
 	int _myKit;
+	bool _myKitSelected;
 
 	public static ChooseKitView instance;
 
@@ -107,10 +108,12 @@ public class ChooseKitView : MonoBehaviour {
 				return;
 			}
 		} else {
-			// Outside next-match mode only the own kit is stored, and it is written to the saved
-			// league data here rather than on each selection.
-			CookieForLeague.currentLeagueData.kit = _myKit;
-			CookieForLeague.saveCurrentLeague();
+			// Outside next-match mode only the own kit is stored, and once one has been selected it
+			// is written to the saved league data here rather than on each selection.
+			if (_myKitSelected) {
+				CookieForLeague.currentLeagueData.kit = _myKit;
+				CookieForLeague.saveCurrentLeague();
+			}
 		}
 		onBack();
 	}
@@ -164,6 +167,7 @@ public class ChooseKitView : MonoBehaviour {
 			Debug.LogWarning("set friend kit for league " + LeagueClothesSession.myKit);
 
 			_myKit = id;
+			_myKitSelected = true;
 		}
 		refreshAvatar();
 	}

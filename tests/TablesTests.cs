@@ -115,6 +115,26 @@ public class TablesTests : GameTest
 	}
 
 	[Fact]
+	public void AKitChosenFromMoreIsSavedAndOkWithoutAChoiceKeepsIt()
+	{
+		start();
+		LeagueStatusVO league = newLeague();
+		MoreView.create();
+		Engine.Run(2f);
+		tap("MoreView(Clone)/Panel/kitBtn/Button");
+		Transform kit = rows("ChooseKitView(Clone)/Panel/kits/list")[2];
+		int chosen = (int)kit.GetComponent<KitRender>().data;
+		kit.GetComponent<Button>().onClick.Invoke();
+		tap("ChooseKitView(Clone)/Panel/okBtn");
+		Assert.Equal(chosen, league.kit);
+
+		tap("MoreView(Clone)/Panel/kitBtn/Button");
+		tap("ChooseKitView(Clone)/Panel/okBtn");
+		waitForSave();
+		Assert.Equal(chosen, CookieForLeague.getLeagueData(CookieForLeague.getNameBySlotIndex(0)).kit);
+	}
+
+	[Fact]
 	public void HistoryParserSumsTheSeasonFromItsRounds()
 	{
 		start();
