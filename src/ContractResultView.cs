@@ -141,6 +141,7 @@ public class ContractResultView : MonoBehaviour
 			_isAllDone = false;
 
 		DelayCall.call( p=>{
+			transform.Find("Panel/status").gameObject.SetActive(true);
 			transform.Find("Panel/bottom").gameObject.SetActive(true);
 
 			SoundManager.playSound(SoundManager.instance.tab);
