@@ -160,7 +160,7 @@ class DifficultyUtil
                 temp = 3;
             }
 
-            if (vo.round <= 12)
+            else if (vo.round <= 12)
             {
                 temp = 2;
             }
