@@ -36,16 +36,13 @@ public class DribbleDirFinder {
 
 	private List<Vector3> getBestDirs() {
 
-		Quaternion leftDir = _myTrans.rotation * Quaternion.Euler(0,_maxHalfDegree,0);
-		Quaternion rightDir = _myTrans.rotation * Quaternion.Euler(0,-_maxHalfDegree,0);
-
 		List<Vector3> dirs = new List<Vector3>();
 
 		allDirs = new List<Vector3>();
 		// The loop is inclusive, so 26 directions are sampled, from +maxHalfDegree to
 		// -maxHalfDegree.
 		for(var i = 0;i <= _totalRays;i++) {
-			Quaternion thisRotation = Quaternion.Lerp(leftDir,rightDir,i / (_totalRays * 1.0f));
+			Quaternion thisRotation = _myTrans.rotation * Quaternion.Euler(0,Mathf.Lerp(_maxHalfDegree,-_maxHalfDegree,i / (_totalRays * 1.0f)),0);
 			Vector3 thisDir1 = thisRotation * Vector3.forward;
 			// Mirrors backward samples so every candidate points toward world +z; mirrored rays
 			// may repeat others.
