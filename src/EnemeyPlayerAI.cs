@@ -710,6 +710,12 @@ public class EnemeyPlayerAI : BaseAI
 	
 	bool checkNeedJump ()
 	{
+		if (!player.ground) {
+			return false;
+		}
+		if (_hitTrigger) {
+			return false;
+		}
 		Vector3 _ballVel = _ballRig.velocity;
 		Vector3 _horizonVel = _ballVel;
 		_horizonVel.y = 0f;
