@@ -72,7 +72,7 @@ class EnemeyPlayerJumpAI : BaseAI
 		jumpVel = jumpSpdVec.y;
 
 		if (needRotate) {
-			transform.rotation = Quaternion.LookRotation (new Vector3 (jumpSpdVec.x, 0f, jumpSpdVec.z));
+			transform.rotation = Quaternion.LookRotation (-horDisVecDir);
 		}
 	}
 
@@ -124,7 +124,7 @@ class EnemeyPlayerJumpAI : BaseAI
 		{
 			spd = maxSpd * 1;
 		}
-		if (spd < 2.3f)
+		if (float.IsNaN (spd) || spd < 2.3f)
 		{
 			spd = 2.3f;
 		}
