@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using XmlParser;
 
@@ -27,8 +28,8 @@ public class ExpBoostConfProxy {
 			cnt.coin = int.Parse(item.GetValue("coin>0>_text"));
 			// The rounds element fills totalRounds.
 			cnt.totalRounds = int.Parse(item.GetValue("rounds>0>_text"));
-            // float.Parse follows the current culture's decimal separator.
-            cnt.expBoost = float.Parse(item.GetValue("expBoost>0>_text"));
+            // float.Parse uses the invariant culture's decimal separator.
+            cnt.expBoost = float.Parse(item.GetValue("expBoost>0>_text"), CultureInfo.InvariantCulture);
 				
 			// A repeated id replaces the earlier item.
 			_dic[cnt.id] = cnt;
