@@ -7,6 +7,7 @@ public class InitEnemeyPlayerAbility {
 		if( BuffManager.instance==null ){
 			
 			Debug.Log("阿强 无BuffManager类！");
+			return;
 		}else{
 			
 			Debug.Log ("阿强 BuffManager类已经就绪");
