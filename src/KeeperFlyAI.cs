@@ -148,7 +148,7 @@ public class KeeperFlyAI : BaseAI {
 					return false;
 				if(Vector3.Dot(Vector3.up, transform.up) > 0.95f && isOnGround)
 				{
-					if(_rig.angularVelocity.magnitude < -0.01f && _rig.velocity.y <= 0.01f && Time.time - _startTime > 0.35f)
+					if(_rig.angularVelocity.magnitude < 0.01f && _rig.velocity.y <= 0.01f && Time.time - _startTime > 0.35f)
 						return true;
 				}
 				if(isFlyed)
