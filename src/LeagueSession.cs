@@ -81,6 +81,8 @@ public class LeagueSession : MonoBehaviour {
 	void OnDestroy()
 	{
 		// Clears the static reference so the next access creates a fresh instance.
-		_instance = null;
+		if (_instance == this) {
+			_instance = null;
+		}
 	}
 }
