@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using XmlParser;
 
@@ -58,7 +59,7 @@ public class LevelManager
             vo.haveKeeper = int.Parse(node.GetValue("haveKeeper>0>_text")) == 1 ? true : false;
             vo.ballNoDribble = int.Parse(node.GetValue("ballUnmove>0>_text")) == 1 ? true : false;
             vo.ballPos = stringToVec3(node.GetValue("ballPos>0>_text"));
-            vo.ballComeTime = float.Parse(node.GetValue("ballComeTime>0>_text"));
+            vo.ballComeTime = float.Parse(node.GetValue("ballComeTime>0>_text"), CultureInfo.InvariantCulture);
 
             // Codes outside 0-4 leave camType at its enum default.
             int cam = int.Parse(node.GetValue("camType>0>_text"));
@@ -79,7 +80,7 @@ public class LevelManager
             // zero.
             if (vo.camType != CamType.LEFT_CORNOR && vo.camType != CamType.RIGHT_CORNOR)
             {
-                vo.wind = float.Parse(node.GetValue("wind>0>_text"));
+                vo.wind = float.Parse(node.GetValue("wind>0>_text"), CultureInfo.InvariantCulture);
                 if (vo.wind > 0)
                 {
                     // Gives a random horizontal direction with magnitude 0.2 + wind * 0.8. For
@@ -89,7 +90,7 @@ public class LevelManager
                 }
             }
             vo.playerWallNum = int.Parse(node.GetValue("playerWallNum>0>_text"));
-            vo.keeperDis = float.Parse(node.GetValue("keeperDis>0>_text"));
+            vo.keeperDis = float.Parse(node.GetValue("keeperDis>0>_text"), CultureInfo.InvariantCulture);
             // The integer Random.Range excludes its maximum, so groundID is 1 to 4.
             vo.groundID = UnityEngine.Random.Range(1, 5);
             // useModel is optional. If it is absent or empty, the value stays false.
@@ -195,16 +196,16 @@ public class LevelManager
     }
 
     /// <summary>
-    /// Expects three '|'-separated parts. Fewer parts throw, and float.Parse uses the current
+    /// Expects three '|'-separated parts. Fewer parts throw, and float.Parse uses the invariant
     /// culture.
     /// </summary>
     Vector3 stringToVec3(string str)
     {
         Vector3 v = new Vector3();
         string[] list = str.Split(new char[] { '|' });
-        v.x = float.Parse(list[0]);
-        v.y = float.Parse(list[1]);
-        v.z = float.Parse(list[2]);
+        v.x = float.Parse(list[0], CultureInfo.InvariantCulture);
+        v.y = float.Parse(list[1], CultureInfo.InvariantCulture);
+        v.z = float.Parse(list[2], CultureInfo.InvariantCulture);
         return v;
     }
 }
@@ -275,8 +276,8 @@ public class LevelData
     public static KickType getKickType(bool isCornor, bool isPass, bool isDribble)
     {
         if (isDribble) return KickType.DRIBBLE;
-        if (isPass) return KickType.DRIBBLE;
-        if (isCornor) return KickType.DRIBBLE;
+        if (isPass) return KickType.PASS;
+        if (isCornor) return KickType.CORNOR;
 
 
         return KickType.NORMAL;

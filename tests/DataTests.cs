@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -48,5 +49,25 @@ public class DataTests : GameTest
 		Assert.Equal(2, corner.friends.Count);
 		Assert.Equal(2, corner.enemeys.Count);
 		Assert.Equal(5, LevelManager.instance.getDataByPage(2).Count);
+	}
+
+	[Fact]
+	public void APhoneSetToACommaLanguageReadsTheSameFractions()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			LevelManager.instance.reset();
+			LevelData wall = LevelManager.instance.getDataByLevel(4);
+			Assert.Equal(new Vector3(-0.1f, 0, 0.35f), wall.ballPos);
+			Assert.Equal(1.5f, wall.keeperDis);
+			Assert.Equal(0.3f, LevelManager.instance.getDataByLevel(6).wind);
+			Assert.Equal(0.2f, ((ExpBoostVO)ExpBoostConfProxy.instance.itemList[0]).expBoost);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }
