@@ -587,7 +587,7 @@ public class MatchSimulator : MonoBehaviour
                 }
             }
 
-            if (!vo.isMyPlayerGoal)
+            if (!vo.isMyPlayerGoal && !vo.isPass && !vo.isDribble)
             {
                 // Goals not scored by my player get a random attacker index from the scoring
                 // team's list.
@@ -603,7 +603,10 @@ public class MatchSimulator : MonoBehaviour
                 }
             }
 
-            if (vo.attackTeam == _team1)
+            if (vo.isPass || vo.isDribble)
+            {
+            }
+            else if (vo.attackTeam == _team1)
             {
                 result.team1Goals++;
             }
@@ -976,7 +979,8 @@ public class MatchSimulator : MonoBehaviour
 
     void OnDestroy()
     {
-        _instance = null;
+        if (_instance == this)
+            _instance = null;
     }
 
     void recordAIAssist(int team)
