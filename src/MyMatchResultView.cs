@@ -87,6 +87,7 @@ public partial class MyMatchResultView : MonoBehaviour
     {
         yield return new WaitForSeconds(1);
         closeBtn.interactable = true;
+        adBtn.gameObject.SetActive(true);
     }
 
     private void setSalary(int coin)

@@ -62,6 +62,8 @@ public class RoundTests : GameTest
 		waitForSave();
 		Engine.Run(1.5f);
 		Transform mine = root("MyMatchResultView(Clone)").transform;
+		// After a second the ad button that doubles the coins shows beside the total.
+		Assert.True(mine.Find("Panel/total/coin/adBtn").gameObject.activeSelf);
 		click(mine.Find("Panel/bottom/closeBtn"));
 		waitForSave();
 		Engine.Run(1f);
