@@ -25,10 +25,10 @@ public class NewsLangConfig
     public string getEnableNews(LeagueStatusVO vo)
     {
         RoundRecords lastRecord = null;
-        // The helper names are crossed here: winRounds holds the scoring streak and goalRounds
-        // holds the winning streak, so every check below that reads them tests the other streak.
-        int winRounds = getGoalRounds(vo);
-        int goalRounds = getWinRounds(vo);
+        // winRounds holds the winning streak and goalRounds holds the scoring streak, matching
+        // the counts shown in the headline text.
+        int winRounds = getWinRounds(vo);
+        int goalRounds = getGoalRounds(vo);
         int unGoalRounds = getUnGoalRounds(vo);
         int unWinRounds = getUnWinRounds(vo);
         int drawRounds = getDrawRounds(vo);
