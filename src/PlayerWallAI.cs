@@ -131,7 +131,7 @@ public class PlayerWallAI : BaseAI {
 		Vector3 dir = _ball.transform.position - transform.position;
         if (Mathf.Abs(ballY) < 0.3f && !GameSession.instance.havePain)
         {
-            if (Vector3.Dot(dir, transform.rotation.eulerAngles) > 0.5f)
+            if (Vector3.Dot(dir.normalized, transform.forward) > 0.5f)
             {
                   // Delayed so the ball's post-contact velocity can be read in setPainAI.
                   Invoke("setPainAI", 0.05f);
