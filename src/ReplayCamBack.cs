@@ -126,8 +126,8 @@ public class ReplayCamBack : ABaseCam
         Vector3 upperLeft = getCamViewPortToPlanePos(0, 0);
         // Ground extent between viewport corners (0,0) and (1,1). The ball may drift a fifth of
         // the width and a quarter of the height from centre.
-        float submainWidth2 = upperLeft.x - upperRight.x;
-        float submainHeight2 = upperLeft.z - upperRight.z;
+        float submainWidth2 = upperRight.x - upperLeft.x;
+        float submainHeight2 = upperRight.z - upperLeft.z;
 
         bool outH = true;
         bool outV = true;
@@ -210,8 +210,8 @@ public class ReplayCamBack : ABaseCam
         Vector3 distCenter2Pos = pos - curEnd;
         Vector3 upperRight = getCamViewPortToPlanePos(1, 1);
         Vector3 upperLeft = getCamViewPortToPlanePos(0, 0);
-        float submainWidth2 = upperLeft.x - upperRight.x;
-        float submainHeight2 = upperLeft.z - upperRight.z;
+        float submainWidth2 = upperRight.x - upperLeft.x;
+        float submainHeight2 = upperRight.z - upperLeft.z;
         if (curEnd.x - submainWidth2 / 2 < minX)
         {
             curEnd.x = minX + submainWidth2 / 2;
