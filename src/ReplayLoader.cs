@@ -42,8 +42,10 @@ public class ReplayLoader : MonoBehaviour
 				yield return null;
 				CompleteReplayData completed = CookieForReplay.DeserializeObject(zip,typeof(CompleteReplayData)) as CompleteReplayData;
 				if(callBack != null){
-					callBack(completed.data);
+					callBack(completed != null ? completed.data : null);
 				}
+				if(completed == null)
+					Destroy(loading.gameObject);
 			}else{
 				Debug.LogWarning(www.error);
 				if(callBack != null){
