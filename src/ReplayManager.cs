@@ -128,7 +128,7 @@ public class ReplayManager : MonoBehaviour {
 	void LateUpdate(){
 
 		// R reloads the scene in replay mode, which plays back whatever data currently holds.
-		if (Input.GetKeyDown (KeyCode.R)) {
+		if (Input.GetKeyDown (KeyCode.R) && data.frames.Count > 0) {
 			GameSession.isReplay = true;
 			SceneManager.LoadScene ("KickScene");
 		}
