@@ -224,7 +224,7 @@ public class ShootAI : BaseAI
                         {
                             base.Invoke("getup", this.getResumeTime());
                         }
-                        else
+                        else if (this._ani.currentAniName != "shoot_low")
                         {
                             base.Invoke("resumeState", this.getResumeTime());
                         }

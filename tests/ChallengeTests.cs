@@ -80,6 +80,9 @@ public class ChallengeTests : GameTest
 		Vector3 ball = root("Ball").transform.position;
 		Assert.True(ball.z > 52.5f && Mathf.Abs(ball.x) < Door.doorW / 2);
 		Assert.Equal(GameSession.maxLife, GameSession.instance.life);
+		// The kicker's shot hands him over to one celebration, not two.
+		Engine.Run(1f);
+		Assert.Single(root("Player(Clone)").transform.GetComponents<BaseAI>());
 		Engine.Run(3f);
 		Assert.Equal(2, GameSession.level);
 		Assert.NotSame(scene, InitScene.instance);
