@@ -39,7 +39,7 @@ public class ShootDirection : MonoBehaviour {
 			ray.direction=GameSession.instance.shootDir;
 			// Only the "boundary" layer is cast against. The first hit whose layer matches cuts
 			// the line short at that point.
-			RaycastHit[] hits=Physics.SphereCastAll(ray,_ballRadius,maxDis,1<<LayerMask.NameToLayer("boundary"));
+			RaycastHit[] hits=Physics.SphereCastAll(ray,_ballRadius,GameSession.instance.powerPercent*maxDis,1<<LayerMask.NameToLayer("boundary"));
 			foreach(var r in hits){
 				if(r.collider.gameObject.layer==LayerMask.NameToLayer("boundary")){
 					end=r.point;
