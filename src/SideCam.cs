@@ -99,7 +99,7 @@ public class SideCam : ACam
         {
             var limitedX = (34 + getWorldPosByViewPort(_cam, new Vector3(0, 0, 0)).x) - 0.5f;
             var minX = -limitedX;
-            var maxX = -limitedX;
+            var maxX = limitedX;
 
             pos.x += Random.Range(minX, maxX);
         }
