@@ -23,16 +23,16 @@ public class StatisticsUtil
         // 2900040, still lower.
         arr.Sort(delegate (TeamStatusVO p1, TeamStatusVO p2)
         {
-            float p1s = p1.points * 100000;
-            float p2s = p2.points * 100000;
+            double p1s = p1.points * 100000;
+            double p2s = p2.points * 100000;
 
             p1s += p1.goals - p1.beGoals;
             p2s += p2.goals - p2.beGoals;
 
             // The 0.1 bonus only breaks exact ties on points and goal difference, placing the
             // player's own team above teams level with it.
-            p1s += p1.id == league.myTeam ? .1f : 0;
-            p2s += p2.id == league.myTeam ? .1f : 0;
+            p1s += p1.id == league.myTeam ? .1 : 0;
+            p2s += p2.id == league.myTeam ? .1 : 0;
 
             // Descending order: a higher score returns -1 so it comes first. List.Sort is not
             // stable, so other teams still tied may swap places between calls.

@@ -112,6 +112,14 @@ public class TablesTests : GameTest
 		List<string> names = rows("LeagueLeaderboardView(Clone)/mask/list").ConvertAll(r => text(r, "Panel/info/nameTxt"));
 		Assert.Equal(new[] { "Westfield Rovers", "Harbor City", "Ironbridge", "Redhill United", "Ashford Town" }, names.GetRange(0, 5));
 		Assert.Equal(new List<int> { 5, 1, 3, 2, 6 }, StatisticsUtil.getSortedTeams("1_1").GetRange(0, 5).ConvertAll(p => p.id));
+
+		// Level again later in the season, on 21 points and +4, the player's team last in the list.
+		TeamStatusVO mine = teams.Find(p => p.id == 1);
+		teams.Remove(mine);
+		teams.Add(mine);
+		mine.win += 5;
+		teams.Find(p => p.id == 3).win += 5;
+		Assert.Equal(new List<int> { 1, 3 }, StatisticsUtil.getSortedTeams("1_1").GetRange(0, 2).ConvertAll(p => p.id));
 	}
 
 	[Fact]
