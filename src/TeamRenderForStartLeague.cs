@@ -23,7 +23,7 @@ class TeamRenderForStartLeague : ARender
     {
         // Selecting changes the name colour, but deselecting only hides the background. The name
         // keeps the selected colour until something else resets it.
-        transform.Find("name").GetComponent<Text>().color = new Color(144f / 255f, 209 / 255f, 146 / 255f, 1);
+        transform.Find("name").GetComponent<Text>().color = new Color(144f / 255f, 209f / 255f, 146f / 255f, 1);
     }
 
     public override void onDisSelect()
