@@ -40,23 +40,23 @@ internal class LeagueLevelManager
 
     public static void generate(KickType kickType, bool isGoalAttempt = false, bool isEasyShoot = false, int cornorCamIndex = -1)
     {
-        bool flag = kickType == KickType.CORNOR;
-        bool flag2 = kickType == KickType.PASS;
-        bool flag3 = kickType == KickType.DRIBBLE;
-        bool flag4 = kickType == KickType.PENALTY;
-        bool flag5 = kickType == KickType.FREEKICK;
-        bool flag6 = kickType == KickType.SLIDELINE;
-        bool flag7 = kickType == KickType.NORMAL;
+        bool isCornor = kickType == KickType.CORNOR;
+        bool isPass = kickType == KickType.PASS;
+        bool isDribble = kickType == KickType.DRIBBLE;
+        bool isPenalty = kickType == KickType.PENALTY;
+        bool isFreeKick = kickType == KickType.FREEKICK;
+        bool isSlideLine = kickType == KickType.SLIDELINE;
+        bool isNormal = kickType == KickType.NORMAL;
         // Rival stars halved and rounded up, so 5 stars gives 3. Only pass and dribble use it.
-        int num = Mathf.CeilToInt((float)TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).star / 2f);
-        if (flag2)
+        int difficulty = Mathf.CeilToInt(TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).star / 2f);
+        if (isPass)
         {
-            LeagueLevelManager.generateDataForPass(num);
+            LeagueLevelManager.generateDataForPass(difficulty);
             return;
         }
-        if (flag3)
+        if (isDribble)
         {
-            LeagueLevelManager.generateDataForDribble(num);
+            LeagueLevelManager.generateDataForDribble(difficulty);
             return;
         }
         LevelData levelData = new LevelData();
@@ -71,17 +71,17 @@ internal class LeagueLevelManager
         }
         levelData.forwardCamType = LeagueLevelManager.forwardCamTypes[UnityEngine.Random.Range(0, LeagueLevelManager.forwardCamTypes.Length)];
         levelData.haveKeeper = true;
-        float num2 = 0.8f;
-        float num3 = 0.6f;
+        float maxBallZ = 0.8f;
+        float maxBallX = 0.6f;
         // Half the time, and always for goal attempts or easy shots, the ball starts closer and
         // more central. That means z 0.31–0.45 and x within ±0.5, instead of up to 0.8 and ±0.6.
         if (UnityEngine.Random.Range(0f, 1f) < 0.5f || isGoalAttempt || isEasyShoot)
         {
-            num2 = 0.45f;
-            num3 = 0.5f;
+            maxBallZ = 0.45f;
+            maxBallX = 0.5f;
         }
-        levelData.ballPos = new Vector3(UnityEngine.Random.Range(-num3, num3), 0f, UnityEngine.Random.Range(0.31f, num2));
-        if (flag7)
+        levelData.ballPos = new Vector3(UnityEngine.Random.Range(-maxBallX, maxBallX), 0f, UnityEngine.Random.Range(0.31f, maxBallZ));
+        if (isNormal)
         {
             if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
             {
@@ -99,20 +99,20 @@ internal class LeagueLevelManager
         {
             LeagueLevelManager.setWind(levelData);
         }
-        if (flag4)
+        if (isPenalty)
         {
             // Overrides the cycled camera, but the cycle index has already advanced.
             levelData.camType = CamType.FORWARD;
             levelData.forwardCamType = ForwardCamType.MIDDLE;
         }
-        if (flag5)
+        if (isFreeKick)
         {
-            levelData.ballPos = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), 0f, UnityEngine.Random.Range(0.3f, Mathf.Min(num2, 0.45f)));
+            levelData.ballPos = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), 0f, UnityEngine.Random.Range(0.3f, Mathf.Min(maxBallZ, 0.45f)));
             // The int overload excludes the upper bound, so the wall is always 6.
             levelData.playerWallNum = UnityEngine.Random.Range(6, 7);
             levelData.keeperDis = 1.25f + 2.5f * UnityEngine.Random.Range(0f, 0.5f);
         }
-        if (UnityEngine.Random.Range(0f, 1f) < 0.5f && !flag5 && !flag4)
+        if (UnityEngine.Random.Range(0f, 1f) < 0.5f && !isFreeKick && !isPenalty)
         {
             levelData.ballComeTime = 1f;
         }
@@ -120,7 +120,7 @@ internal class LeagueLevelManager
         {
             levelData.ballComeTime = 0f;
         }
-        if (flag7)
+        if (isNormal)
         {
             // 10% of ordinary shots get a far keeper (7.5–13.75) and zero or one goal-line enemy.
             if (UnityEngine.Random.Range(0f, 1f) <= 0.1f && !isGoalAttempt && !isEasyShoot)
@@ -131,42 +131,42 @@ internal class LeagueLevelManager
             }
             else
             {
-                int num4 = UnityEngine.Random.Range(0, 2);
+                int friendNum = UnityEngine.Random.Range(0, 2);
                 // The buff rerolls a zero once and adds a 20% chance of 2.
                 if (ShoesBuff.extraTeammate)
                 {
-                    if (num4 == 0)
+                    if (friendNum == 0)
                     {
-                        num4 = UnityEngine.Random.Range(0, 2);
+                        friendNum = UnityEngine.Random.Range(0, 2);
                     }
                     if (UnityEngine.Random.Range(0f, 1f) <= 0.2f)
                     {
-                        num4 = 2;
+                        friendNum = 2;
                     }
                 }
                 else if (UnityEngine.Random.Range(0f, 1f) <= 0.1f)
                 {
-                    num4 = 2;
+                    friendNum = 2;
                 }
                 // Checked after the buff, so it wins over it. A goal attempt below then clears
                 // both counts.
                 if (DifficultyUtil.noFriendForShoot())
                 {
-                    num4 = 0;
+                    friendNum = 0;
                 }
-                int num5 = DifficultyUtil.getShootDefenderNum();
+                int defenderNum = DifficultyUtil.getShootDefenderNum();
                 if (isGoalAttempt)
                 {
-                    num4 = 0;
-                    num5 = 0;
+                    friendNum = 0;
+                    defenderNum = 0;
                 }
-                if (num4 == 0)
+                if (friendNum == 0)
                 {
                     // The int overload gives 3 or 4.
-                    num5 = Mathf.Min(UnityEngine.Random.Range(3, 5), num5);
+                    defenderNum = Mathf.Min(UnityEngine.Random.Range(3, 5), defenderNum);
                 }
                 int shootType = 0;
-                if (isEasyShoot || num4 == 0)
+                if (isEasyShoot || friendNum == 0)
                 {
                     shootType = 1;
                 }
@@ -176,14 +176,14 @@ internal class LeagueLevelManager
                     shootType = 3;
                 }
                 // The count passed is never below the teammate count.
-                new PlayerPosForShoot(num4, Mathf.Max(num4, num5), levelData, shootType, isEasyShoot);
+                new PlayerPosForShoot(friendNum, Mathf.Max(friendNum, defenderNum), levelData, shootType, isEasyShoot);
             }
         }
-        if (flag || flag6)
+        if (isCornor || isSlideLine)
         {
             int cornorEnemeyNum = DifficultyUtil.getCornorEnemeyNum();
             // Corner passes 2, sideline 1.
-            new PlayerPosForCornor(levelData, flag ? 2 : 1, cornorEnemeyNum, flag, 0);
+            new PlayerPosForCornor(levelData, isCornor ? 2 : 1, cornorEnemeyNum, isCornor, 0);
         }
         if (levelData.kickType == KickType.CORNOR)
         {
@@ -262,41 +262,41 @@ internal class LeagueLevelManager
     }
 
     /// <summary>
-    /// Places num enemies near the goal line. num must not exceed 6, because each takes a distinct
-    /// slot out of 6.
+    /// Places enemeyNum enemies near the goal line. enemeyNum must not exceed 6, because each takes a
+    /// distinct slot out of 6.
     /// </summary>
-    private static void setDoorLineEnemey(int num, LevelData data)
+    private static void setDoorLineEnemey(int enemeyNum, LevelData data)
     {
-        int num2 = 6;
+        int slotNum = 6;
         List<int> list = new List<int>();
-        for (int i = 0; i < num2; i++)
+        for (int i = 0; i < slotNum; i++)
         {
             list.Add(i);
         }
         // Chooses which parity of i goes to the positive side.
-        int num3 = (!(UnityEngine.Random.Range(0f, 1f) < 0.5f)) ? 1 : 0;
-        for (int i = 0; i < num; i++)
+        int positiveParity = (!(UnityEngine.Random.Range(0f, 1f) < 0.5f)) ? 1 : 0;
+        for (int i = 0; i < enemeyNum; i++)
         {
-            Vector3 zero = Vector3.zero;
-            float num4 = 0.4014706f;
-            float num5 = -num4;
-            float num6 = -num4 / 2f;
-            if (i % 2 == num3)
+            Vector3 pos = Vector3.zero;
+            float halfWidth = 0.4014706f;
+            float minX = -halfWidth;
+            float maxX = -halfWidth / 2f;
+            if (i % 2 == positiveParity)
             {
-                num5 = num4 / 2f;
-                num6 = num4;
+                minX = halfWidth / 2f;
+                maxX = halfWidth;
             }
             int index = UnityEngine.Random.Range(0, list.Count);
             // Spreads slots 0–5 over one half. On the positive side slot 0 gives h/2 and slot 5
             // gives h, where h = 0.4014706.
-            float x = num5 + (num6 - num5) * list[index] * 1f / (float)(num2 - 1);
+            float x = minX + (maxX - minX) * list[index] / (slotNum - 1);
             list.RemoveAt(index);
-            zero.x = x;
-            zero.z = UnityEngine.Random.Range(0.02f, 0.15f);
+            pos.x = x;
+            pos.z = UnityEngine.Random.Range(0.02f, 0.15f);
             // At most 5 enemies in total. Extra ones still use up a slot but are dropped.
             if (data.enemeys.Count < 5)
             {
-                data.enemeys.Add(zero);
+                data.enemeys.Add(pos);
             }
         }
     }
