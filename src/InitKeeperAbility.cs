@@ -20,48 +20,45 @@ public class InitKeeperAbility
 
     private void initMoveSpd(KeeperAI ai)
     {
-        float num1 = 3.2f;
-        float num2 = 4.55f;
+        float minSpd = 3.2f;
+        float maxSpd = 4.55f;
         if (GameSession.mode == GameMode.LEAGUE)
         {
-            TeamVO teamVOByID = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam);
-            float num3 = teamVOByID.power;
+            float power = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).power;
             // Power 50 gives 3.875.
-            ai.maxRunSpd = Mathf.Lerp(num1, num2, num3 / 100f);
+            ai.maxRunSpd = Mathf.Lerp(minSpd, maxSpd, power / 100f);
         }
         else
         {
-            ai.maxRunSpd = num1;
+            ai.maxRunSpd = minSpd;
         }
     }
 
     private void initJumpSpd(KeeperAI ai)
     {
-        float num1 = 5.5f;
-        float num2 = 6.5f;
+        float minSpd = 5.5f;
+        float maxSpd = 6.5f;
         if (GameSession.mode == GameMode.LEAGUE)
         {
-            TeamVO teamVOByID = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam);
-            float num3 = teamVOByID.power;
-            ai.maxJumpSpd = Mathf.Lerp(num1, num2, num3 / 100f);
+            float power = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).power;
+            ai.maxJumpSpd = Mathf.Lerp(minSpd, maxSpd, power / 100f);
         }
         else
         {
-            ai.maxJumpSpd = num1;
+            ai.maxJumpSpd = minSpd;
         }
     }
 
     private void initReactDelay(KeeperAI ai)
     {
-        float num1 = 0.45f;
-        float num2 = 0.15f;
+        float maxDelay = 0.45f;
+        float minDelay = 0.15f;
         if (GameSession.mode == GameMode.LEAGUE)
         {
-            TeamVO teamVOByID = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam);
-            float num3 = teamVOByID.power;
+            float power = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).power;
             // Stronger teams react sooner. Power 50 gives 0.3 s, doubled to 0.6 s in the first
             // three rounds of season one.
-            ai.reactDelay = Mathf.Lerp(num1, num2, num3 / 100f);
+            ai.reactDelay = Mathf.Lerp(maxDelay, minDelay, power / 100f);
             if (CookieForLeague.currentLeagueData.season <= 1 && CookieForLeague.currentLeagueData.round <= 3)
             {
                 ai.reactDelay *= 2f;
@@ -69,7 +66,7 @@ public class InitKeeperAbility
         }
         else
         {
-            ai.reactDelay = num1;
+            ai.reactDelay = maxDelay;
         }
         if (LevelManager.instance.getDataByLevel(GameSession.level).isCornor)
         {
@@ -82,34 +79,32 @@ public class InitKeeperAbility
 
     private void initReactDis(KeeperAI ai)
     {
-        float num1 = 18f;
-        float num2 = 15f;
+        float maxDis = 18f;
+        float minDis = 15f;
         if (GameSession.mode == GameMode.LEAGUE)
         {
-            TeamVO teamVOByID = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam);
-            float num3 = teamVOByID.power;
-            ai.reactDis = Mathf.Lerp(num2, num1, num3 / 100f);
+            float power = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).power;
+            ai.reactDis = Mathf.Lerp(minDis, maxDis, power / 100f);
         }
         else
         {
-            ai.reactDis = num2;
+            ai.reactDis = minDis;
         }
     }
 
     public void initHoldBallSpd(KeeperHoldBallAI ai)
     {
-        float num1 = 20f;
-        float num2 = 12f;
+        float maxSpd = 20f;
+        float minSpd = 12f;
         if (GameSession.mode == GameMode.LEAGUE)
         {
-            TeamVO teamVOByID = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam);
-            float num3 = teamVOByID.power;
+            float power = TeamsConfigProxy.instance.getTeamVOByID(MatchSimulator.instance.enemeyTeam).power;
             // Power 50 gives 16, which the random factor turns into 12.8–19.2.
-            ai.holdBallSpd = Mathf.Lerp(num2, num1, num3 / 100f) * UnityEngine.Random.Range(0.8f, 1.2f);
+            ai.holdBallSpd = Mathf.Lerp(minSpd, maxSpd, power / 100f) * UnityEngine.Random.Range(0.8f, 1.2f);
         }
         else
         {
-            ai.holdBallSpd = num2 * UnityEngine.Random.Range(0.8f, 1.2f);
+            ai.holdBallSpd = minSpd * UnityEngine.Random.Range(0.8f, 1.2f);
         }
     }
 
