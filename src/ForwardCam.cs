@@ -60,51 +60,51 @@ public class ForwardCam : ACam
         this._cam = base.GetComponent<Camera>();
         // Visible width in world units, since orthographicSize is half the height. Size 10 at
         // aspect 1.5 gives 30.
-        float num1 = this._cam.orthographicSize * this._cam.aspect * 2f;
-        float num2 = 0f;
+        float viewWidth = this._cam.orthographicSize * this._cam.aspect * 2f;
+        float x = 0f;
         if (type == ForwardCamType.LEFT)
         {
             // The right frame edge lands 5.9 past the goal centre. RIGHT mirrors this on the left
             // edge.
-            num2 = this.door.transform.position.x + 3.9f + 2f - num1 / 2f;
+            x = this.door.transform.position.x + 3.9f + 2f - viewWidth / 2f;
         }
         else if (type == ForwardCamType.RIGHT)
         {
-            num2 = this.door.transform.position.x - 3.9f - 2f + num1 / 2f;
+            x = this.door.transform.position.x - 3.9f - 2f + viewWidth / 2f;
         }
         else if (type == ForwardCamType.MIDDLE)
         {
-            num2 = this.door.transform.position.x;
+            x = this.door.transform.position.x;
         }
         else
         {
-            num2 = UnityEngine.Random.Range(this.door.transform.position.x + 3.9f + 2f - num1 / 2f, this.door.transform.position.x - 3.9f - 2f + num1 / 2f);
+            x = UnityEngine.Random.Range(this.door.transform.position.x + 3.9f + 2f - viewWidth / 2f, this.door.transform.position.x - 3.9f - 2f + viewWidth / 2f);
         }
         if (this.levelData.isPass || this.levelData.isDribble)
         {
-            float num3 = 3f;
+            float margin = 3f;
             if (type == ForwardCamType.LEFT)
             {
                 // This x is absolute, not relative to the goal. The left edge stays 3 inside x =
                 // -34, then the random factor slides the centre anywhere between there and 0.
-                num2 = -34f + num1 / 2f + num3;
-                num2 = UnityEngine.Random.Range(0f, 1f) * num2;
+                x = -34f + viewWidth / 2f + margin;
+                x = UnityEngine.Random.Range(0f, 1f) * x;
             }
             else if (type == ForwardCamType.RIGHT)
             {
-                num2 = 34f - num1 / 2f - num3;
-                num2 = UnityEngine.Random.Range(0f, 1f) * num2;
+                x = 34f - viewWidth / 2f - margin;
+                x = UnityEngine.Random.Range(0f, 1f) * x;
             }
             else if (type == ForwardCamType.MIDDLE)
             {
-                num2 = this.door.transform.position.x;
+                x = this.door.transform.position.x;
             }
             else
             {
-                num2 = this.door.transform.position.x + UnityEngine.Random.Range(-num1 / 3f, num1 / 3f);
+                x = this.door.transform.position.x + UnityEngine.Random.Range(-viewWidth / 3f, viewWidth / 3f);
             }
         }
-        base.transform.position = new Vector3(num2, base.transform.position.y, base.transform.position.z);
+        base.transform.position = new Vector3(x, base.transform.position.y, base.transform.position.z);
     }
 
     private void setInitPosForZ(bool isPassOrDribble)
