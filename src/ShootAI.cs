@@ -165,7 +165,7 @@ public class ShootAI : BaseAI
     public void showShootAni()
     {
         this._shootAniName = this.getShootAniName();
-        BasePlayer component = base.GetComponent<BasePlayer>();
+        BasePlayer basePlayer = base.GetComponent<BasePlayer>();
         if (this._shootAniName == "shoot_daogua")
         {
             base.GetComponentInChildren<SimpleShadow>().enabled = false;
@@ -173,7 +173,7 @@ public class ShootAI : BaseAI
         if (this._shootAniName == "shoot_light")
         {
             // The light shot keeps only half of the run-in velocity.
-            component.GetComponent<Rigidbody>().velocity *= 0.5f;
+            basePlayer.GetComponent<Rigidbody>().velocity *= 0.5f;
         }
         float shootAniScaleX = this.getShootAniScaleX();
         // Mirrors the animation node on x so the kick matches the side the shot goes to. See
@@ -190,7 +190,7 @@ public class ShootAI : BaseAI
         }
         if (!this._destroyed)
         {
-            component.disableAni = true;
+            basePlayer.disableAni = true;
         }
         // When the animation ends: shoot_middle and shoot_free re-face through a coroutine, the
         // heel shot turns toward the ball, shoot_daogua gets up first, and the rest resume after
@@ -201,7 +201,7 @@ public class ShootAI : BaseAI
             {
                 return;
             }
-            component.GetComponent<Rigidbody>().velocity = Vector3.zero;
+            basePlayer.GetComponent<Rigidbody>().velocity = Vector3.zero;
             if (this._ani.currentAniName == "shoot_middle")
             {
                 base.StartCoroutine(this.resumeFromNeedRotateShoot(this._ani.currentAniName, 0.05f));
@@ -237,14 +237,14 @@ public class ShootAI : BaseAI
                 {
                     // A running low shot goes back to standing and keeps drifting at speed 1 while
                     // resumeState is pending.
-                    component.disableAni = false;
-                    component.stand();
+                    basePlayer.disableAni = false;
+                    basePlayer.stand();
                     Vector3 forward = base.transform.forward;
                     Vector3 orgForward = (this._orgRotation * Vector3.forward).normalized;
                     // The heading is 80% current facing and 20% original facing. For example,
                     // forward (1,0,0) and original (0,0,1) lerp to (0.8,0,0.2), which normalises
                     // to about (0.97,0,0.24).
-                    component.GetComponent<Rigidbody>().velocity = Vector3.Lerp(forward, orgForward, 0.2f).normalized * 1f;
+                    basePlayer.GetComponent<Rigidbody>().velocity = Vector3.Lerp(forward, orgForward, 0.2f).normalized * 1f;
                     base.Invoke("resumeState", this.getResumeTime());
                 }
                 else
@@ -297,8 +297,8 @@ public class ShootAI : BaseAI
             {
                 return false;
             }
-            float num = Vector3.Angle(this.startForward, GameSession.instance.shootDir.normalized);
-            return num >= 150f;
+            float angle = Vector3.Angle(this.startForward, GameSession.instance.shootDir.normalized);
+            return angle >= 150f;
         }
     }
 
@@ -306,36 +306,36 @@ public class ShootAI : BaseAI
     {
         // Delays scale a 0.5 base. For example, shoot_middle waits 0.3*0.5 = 0.15s, shoot_daogua
         // waits 0.325s and shoot_heel waits 0.
-        float num = 0.5f;
+        float baseTime = 0.5f;
         if (this._ani.currentAniName == "shoot_middle")
         {
-            return 0.3f * num;
+            return 0.3f * baseTime;
         }
         if (this._ani.currentAniName == "shoot_tall")
         {
-            return 0.3f * num;
+            return 0.3f * baseTime;
         }
         if (this._ani.currentAniName == "shoot_daogua")
         {
-            return 0.65f * num;
+            return 0.65f * baseTime;
         }
         if (this._ani.currentAniName == "shoot_heel")
         {
-            return 0f * num;
+            return 0f * baseTime;
         }
         if (this._ani.currentAniName == "shoot_low")
         {
-            return 0.3f * num;
+            return 0.3f * baseTime;
         }
         if (this._ani.currentAniName == "shoot_light")
         {
-            return 0.1f * num;
+            return 0.1f * baseTime;
         }
         if (this.isCurveShoot)
         {
-            return 0.3f * num;
+            return 0.3f * baseTime;
         }
-        return 0.1f * num;
+        return 0.1f * baseTime;
     }
 
     protected virtual void resumeState()
@@ -344,9 +344,9 @@ public class ShootAI : BaseAI
         {
             return;
         }
-        BasePlayer component = base.GetComponent<BasePlayer>();
-        component.stand();
-        component.disableAni = false;
+        BasePlayer basePlayer = base.GetComponent<BasePlayer>();
+        basePlayer.stand();
+        basePlayer.disableAni = false;
         // Enables checkIsGoalOrLose in Update. switchAI follows 0.1s later.
         this._stateResumed = true;
         base.Invoke("switchAI", 0.1f);
@@ -400,8 +400,8 @@ public class ShootAI : BaseAI
 
     private void switchAI()
     {
-        BasePlayer component = base.GetComponent<BasePlayer>();
-        component.toogleBallTriggers(true);
+        BasePlayer basePlayer = base.GetComponent<BasePlayer>();
+        basePlayer.toogleBallTriggers(true);
         LevelData dataByLevel = LevelManager.instance.getDataByLevel(GameSession.level);
         // Pass levels go to GetPassBallAI in every mode. In academy mode other levels leave this
         // AI active and _ani stays paused.
@@ -435,11 +435,11 @@ public class ShootAI : BaseAI
         {
             return "shoot_heel";
         }
-        Vector3 vector = this._ball.transform.position - base.transform.position;
-        vector.y = 0f;
+        Vector3 toBall = this._ball.transform.position - base.transform.position;
+        toBall.y = 0f;
         // True when the ball lies more than 120° from shootDir as seen from the player (dot <
         // -0.5). It only matters for a TOP touch.
-        bool flag = Vector3.Dot(GameSession.instance.shootDir.normalized, vector.normalized) < -0.5f;
+        bool isBallBehind = Vector3.Dot(GameSession.instance.shootDir.normalized, toBall.normalized) < -0.5f;
         if (this.touchPoint == TouchPoint.LOW)
         {
             if (this.isCurveShoot)
@@ -461,7 +461,7 @@ public class ShootAI : BaseAI
             }
             if (this.touchPoint == TouchPoint.TOP)
             {
-                if (!flag)
+                if (!isBallBehind)
                 {
                     return "shoot_top";
                 }
