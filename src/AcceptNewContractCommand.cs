@@ -17,25 +17,25 @@ public class AcceptNewContractCommand
         // stopping at the first different team. For example, a history ending A, A with a new A
         // gives 3, unlocking the second achievement. Reaching 5 unlocks the third and stops the
         // loop.
-        int num = 1;
+        int sameTeamContracts = 1;
         List<HistroyVO> history = CookieForHistory.getHistory(currentLeagueData.saveSlotID);
-        bool flag = false;
+        bool secondUnlocked = false;
         for (int i = history.Count - 1; i >= 0; i--)
         {
             if (history[i].team == vo.team)
             {
-                num++;
+                sameTeamContracts++;
             }
             else
             {
                 break;
             }
-            if (num >= 3 && !flag)
+            if (sameTeamContracts >= 3 && !secondUnlocked)
             {
                 AchievementUtil.unlock("ACHIEVEMENT_ID_PLACEHOLDER_2");
-                flag = true;
+                secondUnlocked = true;
             }
-            if (num >= 5)
+            if (sameTeamContracts >= 5)
             {
                 AchievementUtil.unlock("ACHIEVEMENT_ID_PLACEHOLDER_3");
                 break;
