@@ -158,7 +158,6 @@ public class KickBallOutAI : BaseAI
     private bool isBallInDangerTrigger(Vector3 dir)
     {
         Ray ray = new Ray(_ball.transform.position, dir);
-        bool flag = Physics.Raycast(ray, 30, 1 << LayerMask.NameToLayer("doorDangerTrigger"));
-        return flag;
+        return Physics.Raycast(ray, 30, 1 << LayerMask.NameToLayer("doorDangerTrigger"));
     }
 }

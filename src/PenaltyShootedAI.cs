@@ -49,8 +49,8 @@ public class PenaltyShootedAI : BaseAI
         get
         {
             Ray ray = new Ray(_ball.transform.position, _ball.GetComponent<Rigidbody>().velocity);
-            bool flag = Physics.Raycast(ray, 100, 1 << LayerMask.NameToLayer("doorDangerTrigger"));
-            return !flag && (GameSession.instance.hitDoor || GameSession.instance.hitPlayer) && _ball.transform.position.z < _door.transform.position.z - .3f;
+            bool headsForGoal = Physics.Raycast(ray, 100, 1 << LayerMask.NameToLayer("doorDangerTrigger"));
+            return !headsForGoal && (GameSession.instance.hitDoor || GameSession.instance.hitPlayer) && _ball.transform.position.z < _door.transform.position.z - .3f;
         }
     }
 }
