@@ -70,7 +70,7 @@ public partial class ExpPanel : MonoBehaviour {
         _leftValue -= value;
         int targetValue = (int)_currentValue + value;
         // Duration is 1/40 s per point, kept between 0.5 and 1 s.
-        float tws = Mathf.Clamp( (float)value / 40f, 0.5f, 1f);
+        float tws = Mathf.Clamp( value / 40f, 0.5f, 1f);
         DOTween.To(() => _currentValue, p => _currentValue = p, targetValue, tws).OnComplete(onTweenComplete);
         SoundManager.playSound(SoundManager.instance.loading);
     }

@@ -182,7 +182,7 @@ class MatchEventManager : MonoBehaviour
 				break;
 			}
 			int index = UnityEngine.Random.Range(0,playerTriggerList.Count);
-			playerTriggerList[index].action =(float)UnityEngine.Random.Range(0f,1f) <=0.35f?KickType.PASS :KickType.DRIBBLE;
+			playerTriggerList[index].action =UnityEngine.Random.Range(0f,1f) <=0.35f?KickType.PASS :KickType.DRIBBLE;
 			playerTriggerList.RemoveAt(index);
 		}
 	}

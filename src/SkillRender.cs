@@ -31,7 +31,7 @@ public class SkillRender : ARender
 
     public void setValue(int value, int points)
     {
-        base.GetComponentInChildren<UnityEngine.UI.Slider>().value = (float)value * 1f / 100f;
+        base.GetComponentInChildren<UnityEngine.UI.Slider>().value = value / 100f;
         base.transform.Find("Panel/Slider/pTxt").GetComponent<UnityEngine.UI.Text>().text = value + "/" + 100;
         base.GetComponentInChildren<UnityEngine.UI.Button>().interactable = (value < 100 && points > 0);
     }
