@@ -22,7 +22,6 @@ public class ChooseKitView : MonoBehaviour {
 	public System.Action onClose;
 
 	int _myKit;
-	bool _myKitSelected;
 
 	public static ChooseKitView instance;
 
@@ -108,9 +107,9 @@ public class ChooseKitView : MonoBehaviour {
 				return;
 			}
 		} else {
-			// Outside next-match mode only the own kit is stored, and once one has been selected it
-			// is written to the saved league data here rather than on each selection.
-			if (_myKitSelected) {
+			// Outside next-match mode only the own kit is stored, and once one has been selected (kits
+			// start at 1; 0 is none) it is written to the saved league data here, not on each selection.
+			if (_myKit > 0) {
 				CookieForLeague.currentLeagueData.kit = _myKit;
 				CookieForLeague.saveCurrentLeague();
 			}
@@ -167,7 +166,6 @@ public class ChooseKitView : MonoBehaviour {
 			Debug.LogWarning("set friend kit for league " + LeagueClothesSession.myKit);
 
 			_myKit = id;
-			_myKitSelected = true;
 		}
 		refreshAvatar();
 	}
