@@ -603,16 +603,16 @@ public class MatchSimulator : MonoBehaviour
                 }
             }
 
-            if (vo.isPass || vo.isDribble)
+            if (!vo.isPass && !vo.isDribble)
             {
-            }
-            else if (vo.attackTeam == _team1)
-            {
-                result.team1Goals++;
-            }
-            else
-            {
-                result.team2Goals++;
+                if (vo.attackTeam == _team1)
+                {
+                    result.team1Goals++;
+                }
+                else
+                {
+                    result.team2Goals++;
+                }
             }
 
             //是否组成过进球
