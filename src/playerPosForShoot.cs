@@ -57,8 +57,15 @@ public class PlayerPosForShoot
         {
             List<PosGrid> gs = this.grids.FindAll((PosGrid p) =>{
                 
-                return this.isFriendNearToDoor(p) && this.isFriendFarToDoor(p) && this.isFriendFarToBall(p) && this.isFrendFarToOtherPlayers(p);
+                return this.isFriendNearToDoor(p) && this.isFriendFarToDoor(p) && this.isFriendFarToBall(p, this.numW / 2.0f) && this.isFrendFarToOtherPlayers(p);
             });
+            // From a ball in the middle columns no cell is numW/2 away: the distance halves.
+            if (gs.Count == 0)
+            {
+                gs = this.grids.FindAll((PosGrid p) =>{
+                    return this.isFriendNearToDoor(p) && this.isFriendFarToDoor(p) && this.isFriendFarToBall(p, this.numW / 4.0f) && this.isFrendFarToOtherPlayers(p);
+                });
+            }
             if (gs.Count > 0)
             {
                 this.friendGrids.Add(gs[UnityEngine.Random.Range(0, gs.Count)]);
@@ -82,7 +89,7 @@ public class PlayerPosForShoot
         return grid.pos.z >= 0.23f && Mathf.Abs(grid.pos.x) <= 0.7f;
     }
 
-    private bool isFriendFarToBall(PosGrid grid)
+    private bool isFriendFarToBall(PosGrid grid, float minDis)
     {
         
         
@@ -103,8 +110,8 @@ public class PlayerPosForShoot
             return false;
         }
 
-        // At least numW/2 (25 cells) from the ball.
-        return this.getDis(grid, this.bGrid) >= this.numW / 2.0f;
+        // At least minDis cells from the ball.
+        return this.getDis(grid, this.bGrid) >= minDis;
     }
 
     private bool isFrendFarToOtherPlayers(PosGrid grid)

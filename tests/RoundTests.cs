@@ -174,4 +174,16 @@ public class RoundTests : GameTest
 		Assert.NotNull(root("MatchSimulateView(Clone)"));
 		Assert.Null(root("LeagueMainView(Clone)"));
 	}
+
+	// A shot chance near the goal gets the teammate it asks for, with the ball in the middle columns too.
+	[Fact]
+	public void ANearShotChanceGetsTheTeammateItAsksFor()
+	{
+		for (int i = 0; i < 100; i++)
+		{
+			LevelData data = new LevelData();
+			new PlayerPosForShoot(1, 1, data, PlayerPosForShoot.BALL_DIS_NEAR, true);
+			Assert.Single(data.friends);
+		}
+	}
 }
